@@ -1,0 +1,251 @@
+using HarmonyLib;
+
+using System.Reflection;
+using System.Security.Policy;
+
+using UnityEngine;
+using UnityEngine.Scripting;
+
+public class TeldaLin
+{
+    public class TeldaLin_Init : IModApi
+    {
+        public void InitMod(Mod _modInstance)
+        {
+            Log.Out(" Loading Patch: " + GetType().ToString());
+            Application.SetStackTraceLogType(LogType.Log, StackTraceLogType.None);
+            Application.SetStackTraceLogType(LogType.Warning, StackTraceLogType.None);
+
+            var harmony = new Harmony(GetType().ToString());
+            harmony.PatchAll(Assembly.GetExecutingAssembly());
+        }
+    }
+
+    private static float CrosshairAlpha(NGuiWdwInGameHUD _guiInGame)
+    {
+        return 1f;
+    }
+
+    [HarmonyPatch(typeof(EntityPlayerLocal))]
+    [HarmonyPatch("guiDrawCrosshair")]
+    [HarmonyPatch(new System.Type[] { typeof(NGuiWdwInGameHUD), typeof(bool) })]
+    public class PatchEntityPlayerLocalapplyChanges
+    {
+        private static bool Prefix(EntityPlayerLocal __instance, NGuiWdwInGameHUD _guiInGame, bool bModalWindowOpen,
+            ref NGUIWindowManager ___nguiWindowManager,
+            ref LocalPlayerUI ___playerUI)
+        {
+            if (!_guiInGame.showCrosshair)
+            {
+                return false;
+            }
+            if (Event.current.type != EventType.Repaint)
+            {
+                return false;
+            }
+            if (__instance.IsDead())
+            {
+                return false;
+            }
+            if (__instance.AttachedToEntity != null)
+            {
+                return false;
+            }
+
+            ItemClass.EnumCrosshairType crosshairType = __instance.inventory.holdingItem.GetCrosshairType(__instance.inventory.holdingItemData);
+            if (!bModalWindowOpen && __instance.inventory != null)
+            {
+                Vector2 crosshairPosition2D = __instance.GetCrosshairPosition2D();
+                crosshairPosition2D.y = (float)Screen.height - crosshairPosition2D.y;
+                if (crosshairType == ItemClass.EnumCrosshairType.Plus)
+                {
+                    if (!ZALRELINOptions.VideoOptions.ShowCrosshair)
+                    {
+                        return false;
+                    }
+
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = ZALRELINOptions.VideoOptions.CrosshairColor;
+                        GUI.color = new Color(color.r, color.g, color.b, _guiInGame.crosshairAlpha);
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - (float)(_guiInGame.CrosshairTexture.width / 2), crosshairPosition2D.y - (float)(_guiInGame.CrosshairTexture.height / 2), (float)_guiInGame.CrosshairTexture.width, (float)_guiInGame.CrosshairTexture.height), _guiInGame.CrosshairTexture);
+                        GUI.color = color;
+                        return false;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.Crosshair || crosshairType == ItemClass.EnumCrosshairType.CrosshairOnAiming)
+                {
+                    if (!ZALRELINOptions.VideoOptions.ShowCrosshair)
+                    {
+                        return false;
+                    }
+
+                    if (!(crosshairType == ItemClass.EnumCrosshairType.Crosshair && __instance.AimingGun) || ItemAction.ShowDistanceDebugInfo)
+                    {
+                        Vector2 crosshairOpenArea = __instance.GetCrosshairOpenArea();
+                        float num = EffectManager.GetValue(PassiveEffects.SpreadVertical, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
+                        num *= 0.5f;
+                        num *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
+                        num *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
+
+                        float num1 = EffectManager.GetValue(PassiveEffects.SpreadHorizontal, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
+                        num1 *= 0.5f;
+                        num1 *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
+                        num1 *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
+
+                        int num_x = (int)crosshairPosition2D.x;
+                        int num_y = (int)crosshairPosition2D.y;
+                        int num_z = 18;
+                        Color color2 = Color.black;
+                        Color color3 = ZALRELINOptions.VideoOptions.CrosshairColor; //準星颜色
+                        color2.a = CrosshairAlpha(_guiInGame) * __instance.weaponCrossHairAlpha;
+                        color3.a = CrosshairAlpha(_guiInGame) * __instance.weaponCrossHairAlpha;
+
+                        //黑边四个
+                        GUIUtils.DrawLine(new Vector2(num_x - num, num_y + 1f), new Vector2(num_x - (num + num_z), num_y + 1f), color2);
+                        GUIUtils.DrawLine(new Vector2(num_x + num, num_y + 1f), new Vector2(num_x + num + num_z, num_y + 1f), color2);
+                        GUIUtils.DrawLine(new Vector2(num_x + 1f, num_y - num1), new Vector2(num_x + 1f, num_y - (num1 + num_z)), color2);
+                        GUIUtils.DrawLine(new Vector2(num_x + 1f, num_y + num1), new Vector2(num_x + 1f, num_y + num1 + num_z), color2);
+                        //中間四条
+                        GUIUtils.DrawLine(new Vector2(num_x + num, num_y), new Vector2(num_x + num + num_z, num_y), color3);
+                        GUIUtils.DrawLine(new Vector2(num_x, num_y - num1), new Vector2(num_x, num_y - (num1 + num_z)), color3);
+                        GUIUtils.DrawLine(new Vector2(num_x - num, num_y), new Vector2(num_x - (num + num_z), num_y), color3);
+                        GUIUtils.DrawLine(new Vector2(num_x, num_y + num1), new Vector2(num_x, num_y + num1 + num_z), color3);
+                        //黑边四个
+                        GUIUtils.DrawLine(new Vector2(num_x - num, num_y - 1f), new Vector2(num_x - (num + num_z), num_y - 1f), color2);
+                        GUIUtils.DrawLine(new Vector2(num_x + num, num_y - 1f), new Vector2(num_x + num + num_z, num_y - 1f), color2);
+                        GUIUtils.DrawLine(new Vector2(num_x - 1f, num_y - num1), new Vector2(num_x - 1f, num_y - (num1 + num_z)), color2);
+                        GUIUtils.DrawLine(new Vector2(num_x - 1f, num_y + num1), new Vector2(num_x - 1f, num_y + num1 + num_z), color2);
+                        return false;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.Damage)
+                {
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = GUI.color;
+                        if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
+                        {
+                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
+                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                        }
+                        else
+                        {
+                            GUI.color = new Color(color.r, color.g, color.b, CrosshairAlpha(_guiInGame));
+                        }
+
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - 22f, crosshairPosition2D.y - 22f, 44f, 44f), _guiInGame.CrosshairDamage);
+                        GUI.color = color;
+                        return false;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.Upgrade)
+                {
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = GUI.color;
+                        if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
+                        {
+                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
+                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                        }
+                        else
+                        {
+                            GUI.color = new Color(color.r, color.g, color.b, CrosshairAlpha(_guiInGame));
+                        }
+
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - 22f, crosshairPosition2D.y - 22f, 44f, 44f), _guiInGame.CrosshairUpgrade);
+                        GUI.color = color;
+                        return false;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.Repair)
+                {
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = GUI.color;
+                        if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
+                        {
+                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
+                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                        }
+                        else
+                        {
+                            GUI.color = new Color(color.r, color.g, color.b, CrosshairAlpha(_guiInGame));
+                        }
+
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - 22f, crosshairPosition2D.y - 22f, 44f, 44f), _guiInGame.CrosshairRepair);
+                        GUI.color = color;
+                        return false;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.PowerSource)
+                {
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = GUI.color;
+                        if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
+                        {
+                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
+                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                        }
+                        else
+                        {
+                            GUI.color = new Color(color.r, color.g, color.b, CrosshairAlpha(_guiInGame));
+                        }
+
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - 22f, crosshairPosition2D.y - 22f, 44f, 44f), _guiInGame.CrosshairPowerSource);
+                        GUI.color = color;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.Heal)
+                {
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = GUI.color;
+                        if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
+                        {
+                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
+                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                        }
+                        else
+                        {
+                            GUI.color = new Color(color.r, color.g, color.b, CrosshairAlpha(_guiInGame));
+                        }
+
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - 22f, crosshairPosition2D.y - 22f, 44f, 44f), _guiInGame.CrosshairRepair);
+                        GUI.color = color;
+                        return false;
+                    }
+                }
+                else if (crosshairType == ItemClass.EnumCrosshairType.PowerItem)
+                {
+                    if (Event.current.type == EventType.Repaint)
+                    {
+                        Color color = GUI.color;
+                        if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
+                        {
+                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
+                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                        }
+                        else
+                        {
+                            GUI.color = new Color(color.r, color.g, color.b, CrosshairAlpha(_guiInGame));
+                        }
+
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - 22f, crosshairPosition2D.y - 22f, 44f, 44f), _guiInGame.CrosshairPowerItem);
+                        GUI.color = color;
+                        return false;
+                    }
+                }
+                else
+                {
+                    return false;
+                }
+                return false;
+            }
+            return false;
+        }
+    }
+
+}
