@@ -29,7 +29,7 @@ public class TeldaLin
     [HarmonyPatch(typeof(EntityPlayerLocal))]
     [HarmonyPatch("guiDrawCrosshair")]
     [HarmonyPatch(new System.Type[] { typeof(NGuiWdwInGameHUD), typeof(bool) })]
-    public class PatchEntityPlayerLocalapplyChanges
+    public class PatchEntityPlayerLocalguiDrawCrosshair
     {
         private static bool Prefix(EntityPlayerLocal __instance, NGuiWdwInGameHUD _guiInGame, bool bModalWindowOpen,
             ref NGUIWindowManager ___nguiWindowManager,
