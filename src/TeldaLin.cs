@@ -83,39 +83,39 @@ public class TeldaLin
                     if (!(crosshairType == ItemClass.EnumCrosshairType.Crosshair && __instance.AimingGun) || ItemAction.ShowDistanceDebugInfo)
                     {
                         Vector2 crosshairOpenArea = __instance.GetCrosshairOpenArea();
-                        float num = EffectManager.GetValue(PassiveEffects.SpreadVertical, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
-                        num *= 0.5f;
-                        num *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
-                        num *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
+                        float verticalSpread = EffectManager.GetValue(PassiveEffects.SpreadVertical, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
+                        verticalSpread *= 0.5f;
+                        verticalSpread *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
+                        verticalSpread *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
 
-                        float num1 = EffectManager.GetValue(PassiveEffects.SpreadHorizontal, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
-                        num1 *= 0.5f;
-                        num1 *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
-                        num1 *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
+                        float horizontalSpread = EffectManager.GetValue(PassiveEffects.SpreadHorizontal, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
+                        horizontalSpread *= 0.5f;
+                        horizontalSpread *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
+                        horizontalSpread *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
 
-                        int num_x = (int)crosshairPosition2D.x;
-                        int num_y = (int)crosshairPosition2D.y;
-                        int num_z = 18;
-                        Color color2 = Color.black;
-                        Color color3 = ZALRELINOptions.VideoOptions.CrosshairColor; //準星颜色
-                        color2.a = CrosshairAlpha(_guiInGame) * __instance.weaponCrossHairAlpha;
-                        color3.a = CrosshairAlpha(_guiInGame) * __instance.weaponCrossHairAlpha;
+                        int centerX = (int)crosshairPosition2D.x;
+                        int centerY = (int)crosshairPosition2D.y;
+                        int lineLength = 18;
+                        Color edgeColor = Color.black;
+                        Color lineColor = ZALRELINOptions.VideoOptions.CrosshairColor; //準星颜色
+                        edgeColor.a = CrosshairAlpha(_guiInGame) * __instance.weaponCrossHairAlpha;
+                        lineColor.a = CrosshairAlpha(_guiInGame) * __instance.weaponCrossHairAlpha;
 
                         //黑边四个
-                        GUIUtils.DrawLine(new Vector2(num_x - num, num_y + 1f), new Vector2(num_x - (num + num_z), num_y + 1f), color2);
-                        GUIUtils.DrawLine(new Vector2(num_x + num, num_y + 1f), new Vector2(num_x + num + num_z, num_y + 1f), color2);
-                        GUIUtils.DrawLine(new Vector2(num_x + 1f, num_y - num1), new Vector2(num_x + 1f, num_y - (num1 + num_z)), color2);
-                        GUIUtils.DrawLine(new Vector2(num_x + 1f, num_y + num1), new Vector2(num_x + 1f, num_y + num1 + num_z), color2);
+                        GUIUtils.DrawLine(new Vector2(centerX - verticalSpread, centerY + 1f), new Vector2(centerX - (verticalSpread + lineLength), centerY + 1f), edgeColor);
+                        GUIUtils.DrawLine(new Vector2(centerX + verticalSpread, centerY + 1f), new Vector2(centerX + verticalSpread + lineLength, centerY + 1f), edgeColor);
+                        GUIUtils.DrawLine(new Vector2(centerX + 1f, centerY - horizontalSpread), new Vector2(centerX + 1f, centerY - (horizontalSpread + lineLength)), edgeColor);
+                        GUIUtils.DrawLine(new Vector2(centerX + 1f, centerY + horizontalSpread), new Vector2(centerX + 1f, centerY + horizontalSpread + lineLength), edgeColor);
                         //中間四条
-                        GUIUtils.DrawLine(new Vector2(num_x + num, num_y), new Vector2(num_x + num + num_z, num_y), color3);
-                        GUIUtils.DrawLine(new Vector2(num_x, num_y - num1), new Vector2(num_x, num_y - (num1 + num_z)), color3);
-                        GUIUtils.DrawLine(new Vector2(num_x - num, num_y), new Vector2(num_x - (num + num_z), num_y), color3);
-                        GUIUtils.DrawLine(new Vector2(num_x, num_y + num1), new Vector2(num_x, num_y + num1 + num_z), color3);
+                        GUIUtils.DrawLine(new Vector2(centerX + verticalSpread, centerY), new Vector2(centerX + verticalSpread + lineLength, centerY), lineColor);
+                        GUIUtils.DrawLine(new Vector2(centerX, centerY - horizontalSpread), new Vector2(centerX, centerY - (horizontalSpread + lineLength)), lineColor);
+                        GUIUtils.DrawLine(new Vector2(centerX - verticalSpread, centerY), new Vector2(centerX - (verticalSpread + lineLength), centerY), lineColor);
+                        GUIUtils.DrawLine(new Vector2(centerX, centerY + horizontalSpread), new Vector2(centerX, centerY + horizontalSpread + lineLength), lineColor);
                         //黑边四个
-                        GUIUtils.DrawLine(new Vector2(num_x - num, num_y - 1f), new Vector2(num_x - (num + num_z), num_y - 1f), color2);
-                        GUIUtils.DrawLine(new Vector2(num_x + num, num_y - 1f), new Vector2(num_x + num + num_z, num_y - 1f), color2);
-                        GUIUtils.DrawLine(new Vector2(num_x - 1f, num_y - num1), new Vector2(num_x - 1f, num_y - (num1 + num_z)), color2);
-                        GUIUtils.DrawLine(new Vector2(num_x - 1f, num_y + num1), new Vector2(num_x - 1f, num_y + num1 + num_z), color2);
+                        GUIUtils.DrawLine(new Vector2(centerX - verticalSpread, centerY - 1f), new Vector2(centerX - (verticalSpread + lineLength), centerY - 1f), edgeColor);
+                        GUIUtils.DrawLine(new Vector2(centerX + verticalSpread, centerY - 1f), new Vector2(centerX + verticalSpread + lineLength, centerY - 1f), edgeColor);
+                        GUIUtils.DrawLine(new Vector2(centerX - 1f, centerY - horizontalSpread), new Vector2(centerX - 1f, centerY - (horizontalSpread + lineLength)), edgeColor);
+                        GUIUtils.DrawLine(new Vector2(centerX - 1f, centerY + horizontalSpread), new Vector2(centerX - 1f, centerY + horizontalSpread + lineLength), edgeColor);
                         return false;
                     }
                 }
