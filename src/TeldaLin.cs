@@ -56,7 +56,7 @@ public class TeldaLin
             if (!bModalWindowOpen && __instance.inventory != null)
             {
                 Vector2 crosshairPosition2D = __instance.GetCrosshairPosition2D();
-                crosshairPosition2D.y = (float)Screen.height - crosshairPosition2D.y;
+                crosshairPosition2D.y = Screen.height - crosshairPosition2D.y;
                 if (crosshairType == ItemClass.EnumCrosshairType.Plus)
                 {
                     if (!ZALRELINOptions.VideoOptions.ShowCrosshair)
@@ -68,7 +68,7 @@ public class TeldaLin
                     {
                         Color color = ZALRELINOptions.VideoOptions.CrosshairColor;
                         GUI.color = new Color(color.r, color.g, color.b, _guiInGame.crosshairAlpha);
-                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - (float)(_guiInGame.CrosshairTexture.width / 2), crosshairPosition2D.y - (float)(_guiInGame.CrosshairTexture.height / 2), (float)_guiInGame.CrosshairTexture.width, (float)_guiInGame.CrosshairTexture.height), _guiInGame.CrosshairTexture);
+                        GUI.DrawTexture(new Rect(crosshairPosition2D.x - _guiInGame.CrosshairTexture.width / 2, crosshairPosition2D.y - _guiInGame.CrosshairTexture.height / 2, _guiInGame.CrosshairTexture.width, _guiInGame.CrosshairTexture.height), _guiInGame.CrosshairTexture);
                         GUI.color = color;
                         return false;
                     }
@@ -86,12 +86,12 @@ public class TeldaLin
                         float verticalSpread = EffectManager.GetValue(PassiveEffects.SpreadVertical, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
                         verticalSpread *= 0.5f;
                         verticalSpread *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
-                        verticalSpread *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
+                        verticalSpread *= Mathf.RoundToInt(Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
 
                         float horizontalSpread = EffectManager.GetValue(PassiveEffects.SpreadHorizontal, __instance.inventory.holdingItemData.itemValue, 90f, __instance, null, default(FastTags), true, true, true, true, 1, true);
                         horizontalSpread *= 0.5f;
                         horizontalSpread *= (__instance.inventory.holdingItemData.actionData[0] as ItemActionRanged.ItemActionDataRanged).lastAccuracy;
-                        horizontalSpread *= Mathf.RoundToInt((float)Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
+                        horizontalSpread *= Mathf.RoundToInt(Screen.width / __instance.cameraTransform.GetComponent<Camera>().fieldOfView);
 
                         int centerX = (int)crosshairPosition2D.x;
                         int centerY = (int)crosshairPosition2D.y;
@@ -126,8 +126,7 @@ public class TeldaLin
                         Color color = GUI.color;
                         if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
                         {
-                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
-                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                            GUI.color = new Color(color.r, color.g, color.b, color.a * ___playerUI.xui.BackgroundGlobalOpacity);
                         }
                         else
                         {
@@ -146,8 +145,7 @@ public class TeldaLin
                         Color color = GUI.color;
                         if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
                         {
-                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
-                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                            GUI.color = new Color(color.r, color.g, color.b, color.a * ___playerUI.xui.BackgroundGlobalOpacity);
                         }
                         else
                         {
@@ -166,8 +164,7 @@ public class TeldaLin
                         Color color = GUI.color;
                         if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
                         {
-                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
-                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                            GUI.color = new Color(color.r, color.g, color.b, color.a * ___playerUI.xui.BackgroundGlobalOpacity);
                         }
                         else
                         {
@@ -186,8 +183,7 @@ public class TeldaLin
                         Color color = GUI.color;
                         if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
                         {
-                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
-                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                            GUI.color = new Color(color.r, color.g, color.b, color.a * ___playerUI.xui.BackgroundGlobalOpacity);
                         }
                         else
                         {
@@ -205,8 +201,7 @@ public class TeldaLin
                         Color color = GUI.color;
                         if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
                         {
-                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
-                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                            GUI.color = new Color(color.r, color.g, color.b, color.a * ___playerUI.xui.BackgroundGlobalOpacity);
                         }
                         else
                         {
@@ -225,8 +220,7 @@ public class TeldaLin
                         Color color = GUI.color;
                         if (___playerUI.xui.BackgroundGlobalOpacity < 1f)
                         {
-                            float num3 = color.a * ___playerUI.xui.BackgroundGlobalOpacity;
-                            GUI.color = new Color(color.r, color.g, color.b, num3);
+                            GUI.color = new Color(color.r, color.g, color.b, color.a * ___playerUI.xui.BackgroundGlobalOpacity);
                         }
                         else
                         {
