@@ -1,7 +1,6 @@
 using HarmonyLib;
 
 using System.Reflection;
-using System.Security.Policy;
 
 using UnityEngine;
 using UnityEngine.Scripting;
