@@ -3,7 +3,6 @@ using HarmonyLib;
 using System.Reflection;
 
 using UnityEngine;
-using UnityEngine.Scripting;
 
 public class TeldaLin
 {

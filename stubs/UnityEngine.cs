@@ -3,13 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Scripting
-{
-    public class PreserveAttribute : Attribute
-    {
-    }
-}
-
 namespace UnityEngine
 {
     public enum LogType
